@@ -1,0 +1,9 @@
+using System;
+
+namespace ALNORO.Exceptions
+{
+    public class ServerRejectedException : Exception
+    {
+        public ServerRejectedException(string msg) : base(msg){ }
+    }
+}

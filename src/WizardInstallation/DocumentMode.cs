@@ -1,0 +1,12 @@
+namespace WizardInstallation
+{
+    partial class GARLABEX
+    {
+        public enum DocumentMode
+        {
+            View,
+            New,
+            Edit
+        }
+    }
+}

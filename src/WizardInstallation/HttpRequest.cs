@@ -1,0 +1,78 @@
+using ALNORO.Exceptions;
+using Newtonsoft.Json;
+using System;
+using System.Text;
+
+namespace WizardInstallation
+{
+    class HttpRequest
+    {
+        static string _username = "";
+        static int _errorRetry = 3;
+
+        public static string loginusername = "";
+        public static string _profileCode = "";
+        public static string checksum = "";
+        public static T2 Request<T2, T1>(string path, T1 item)
+        {
+            System.Net.Http.HttpClient httpClient = new System.Net.Http.HttpClient();
+            httpClient.BaseAddress = new Uri("http://api.example:7002");
+            using (var client = httpClient)
+            {
+                client.DefaultRequestHeaders.Add("checksum", checksum);
+                string json = Newtonsoft.Json.JsonConvert.SerializeObject(item);
+                var content = new System.Net.Http.StringContent(json, Encoding.UTF8, "application/json");
+
+
+                System.Net.Http.HttpResponseMessage pm = client.PostAsync(path, content).Result;
+                string result = pm.Content.ReadAsStringAsync().Result;
+                T2 result2 = JsonConvert.DeserializeObject<T2>(result);
+                return result2;
+
+            }
+
+        }
+
+        public static T2 RequestV2<T2, T1>(string path, T1 item)
+        {
+            System.Net.Http.HttpClient client = new System.Net.Http.HttpClient();
+            client.BaseAddress = new Uri("http://localhost:5001");
+            try
+            {
+                string json = JsonConvert.SerializeObject(item);
+                var content = new System.Net.Http.StringContent(json, Encoding.UTF8, "application/json");
+                System.Net.Http.HttpResponseMessage pm = client.PostAsync(path, content).Result;
+
+                if (pm.StatusCode == System.Net.HttpStatusCode.Unauthorized)
+                {
+                    throw new UnauthorisedException("Unauthorised. Please Re-Login your cloud panel.");
+                }
+                else if (pm.StatusCode == System.Net.HttpStatusCode.BadRequest)
+                {
+                    throw new BadDataException("Bad Request.");
+                }
+
+                string result = pm.Content.ReadAsStringAsync().Result;
+                T2 result2 = JsonConvert.DeserializeObject<T2>(result);
+                return result2;
+            }
+            catch (System.Net.Http.HttpRequestException ex)
+            {
+                throw new InvalidRequestException(ex.Message);
+            }
+            catch (ArgumentNullException ex)
+            {
+                throw new InvalidRequestException(ex.Message);
+            }
+            catch (AggregateException ex)
+            {
+                throw new InvalidRequestException(ex.Message);
+            }
+            finally
+            {
+                client.Dispose();
+            }
+        }
+
+    }
+}

@@ -1,0 +1,9 @@
+using WizardInstallation;
+
+namespace WizardInstallation.Request
+{
+    public class FindWizard
+    {
+        public string MasterKey { get; set; }
+    }
+}

@@ -1,0 +1,9 @@
+using System.Windows.Forms;
+
+namespace WizardInstallation
+{
+    public class XMLConnection
+    {
+        public string XMLFile = "connection.xml";
+    }
+}
