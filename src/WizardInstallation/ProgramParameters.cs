@@ -12,6 +12,6 @@ namespace WizardInstallation
         public string Description { get; set; }
         public string command { get; set; }
         public string DefaultPortNo { get; set; }
-        List<ProgramVersion> programVersions { get; set; }
+        public List<ProgramVersion> programVersions { get; set; }
     }
 }

@@ -20,6 +20,11 @@ namespace WizardInstallation
 
         private ProgramParameters _programParameters;
 
+        public WizardExecuter(ProgramParameters programParameters)
+        {
+            _programParameters = programParameters;
+        }
+
         public async void StartInstallation(string name, string installDirectory)
         {
 
@@ -58,7 +63,7 @@ namespace WizardInstallation
             };
 
 
-            Uri myUri = new Uri(_programParameters.command);
+            Uri myUri = new Uri(_programParameters.programVersions.First(version => version.Version == name).URL);
             dir = dir + " " + name.Replace(" ", "_");
 
             client.DownloadFile(myUri, dir + ".zip");
