@@ -1,6 +1,7 @@
 using ALNORO.Exceptions;
 using Newtonsoft.Json;
 using System.Collections.Generic;
+using System.IO;
 using System.Linq;
 using System.Text;
 using System.Windows.Forms;
@@ -32,7 +33,7 @@ namespace WizardInstallation.Tests
                 object answer = programs;
                 if (context.Request.Url.AbsolutePath.EndsWith("versions"))
                 {
-                    FindWizard find = JsonConvert.DeserializeObject<FindWizard>(new System.IO.StreamReader(context.Request.InputStream).ReadToEnd());
+                    FindWizard find = JsonConvert.DeserializeObject<FindWizard>(new StreamReader(context.Request.InputStream).ReadToEnd());
                     answer = versions.Where(version => version.MasterKey == find.MasterKey).ToList();
                 }
                 LocalServer.Send(context, Encoding.UTF8.GetBytes(JsonConvert.SerializeObject(answer)));

@@ -42,12 +42,12 @@ namespace WizardInstallation.Tests
             return Directory.CreateDirectory(Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString())).FullName;
         }
 
-        // The installation runs sc.exe without waiting for it: wait for the record of the service.
-        static string ServiceRecord(string service, string expected)
+        // The installation runs sc.exe without waiting for it: wait for the service to run from the folder.
+        static string ServiceRecord(string service, string folder)
         {
             string file = Path.Combine(ServiceRecords, service);
             string record = "";
-            for (int tries = 0; tries < 100 && !record.Contains(expected); tries++)
+            for (int tries = 0; tries < 100 && !(record.StartsWith("Running") && record.Contains(folder)); tries++)
             {
                 Thread.Sleep(100);
                 record = File.Exists(file) ? File.ReadAllText(file) : "";
@@ -78,7 +78,7 @@ namespace WizardInstallation.Tests
             Assert.Equal("version 1.0", File.ReadAllText(Path.Combine(folder, "readme.txt")));
             Assert.Equal("Done.", steps[steps.Count - 1].status);
             Assert.Equal(100, steps[steps.Count - 1].progress);
-            string record = ServiceRecord("Test Agent 1.0", "Running");
+            string record = ServiceRecord("Test Agent 1.0", folder);
             Assert.StartsWith("Running", record);
             Assert.Contains(folder + "\\Agent.exe", record);
         }
@@ -94,8 +94,8 @@ namespace WizardInstallation.Tests
             Install(second);
 
             string record = ServiceRecord("Test Agent 1.0", second);
+            Assert.StartsWith("Running", record);
             Assert.Contains(second, record);
-            Assert.StartsWith("Running", ServiceRecord("Test Agent 1.0", "Running"));
         }
 
         [Fact]
