@@ -67,6 +67,7 @@ namespace WizardInstallation
             dir = dir + " " + name.Replace(" ", "_");
 
             client.DownloadFile(myUri, dir + ".zip");
+            client.Dispose();
             OnProgressChanged?.Invoke(this, new OnProgressChangedArgs { status = "Extracting file...", progress = 85 });
 
             ExtractFile(dir, installDirectory);
@@ -109,6 +110,7 @@ namespace WizardInstallation
 
             process.StartInfo = startInfo;
             process.Start();
+            process.Dispose();
 
             OnProgressChanged?.Invoke(this, new OnProgressChangedArgs { status = "Done.", progress = 100 });
         }
@@ -124,12 +126,12 @@ namespace WizardInstallation
 
                 foreach (ZipArchiveEntry entry in archive.Entries)
                 {
-                    zeroFiles.Add(entry.Name);
+                    zeroFiles.Add(entry.FullName);
                 }
                 var rootFolder = new DirectoryInfo(location);
-                foreach (var file in rootFolder.GetFiles())
+                foreach (var file in rootFolder.GetFiles("*", SearchOption.AllDirectories))
                 {
-                    rootFiles.Add(file.Name);
+                    rootFiles.Add(file.FullName.Substring(rootFolder.FullName.Length).TrimStart('\\', '/').Replace('\\', '/'));
                 }
 
                 foreach (string file in rootFiles)
@@ -172,6 +174,7 @@ namespace WizardInstallation
                             /* Stop Service */
                             process0.StartInfo = startInfo0;
                             process0.Start();
+                            process0.WaitForExit();
                             process0.Dispose();
 
                             Process process1 = new Process();
@@ -186,6 +189,8 @@ namespace WizardInstallation
                             /* Delete Service */
                             process1.StartInfo = startInfo1;
                             process1.Start();
+                            process1.WaitForExit();
+                            process1.Dispose();
                         }
                         else if (serviceController.Status == ServiceControllerStatus.Stopped)
                         {
@@ -201,6 +206,8 @@ namespace WizardInstallation
                             /* Delete Service */
                             process2.StartInfo = startInfo2;
                             process2.Start();
+                            process2.WaitForExit();
+                            process2.Dispose();
                         }
 
                     }
@@ -250,9 +257,10 @@ namespace WizardInstallation
             microsoftUpdate.InterfaceTypes = "All";
             microsoftUpdate.Name = "Allow " + fileName + " " + programVersion + " Port";
             microsoftUpdate.Protocol = 6; // TCP
+            microsoftUpdate.LocalPorts = _programParameters.DefaultPortNo;
 
             NetFwTypeLib.INetFwPolicy2 firewallPolicy = (NetFwTypeLib.INetFwPolicy2)Activator.CreateInstance(Type.GetTypeFromProgID("HNetCfg.FwPolicy2"));
-            foreach (NetFwTypeLib.INetFwRule rule in firewallPolicy.Rules)
+            foreach (NetFwTypeLib.INetFwRule rule in firewallPolicy.Rules.Cast<NetFwTypeLib.INetFwRule>().ToList())
             {
 
 

@@ -28,9 +28,14 @@ namespace WizardInstallation.Tests
             using (MemoryStream stream = new MemoryStream())
             {
                 using (ZipArchive archive = new ZipArchive(stream, ZipArchiveMode.Create))
-                using (StreamWriter writer = new StreamWriter(archive.CreateEntry("readme.txt").Open()))
                 {
-                    writer.Write("version 1.0");
+                    foreach (string name in new[] { "readme.txt", "docs/manual.txt" })
+                    {
+                        using (StreamWriter writer = new StreamWriter(archive.CreateEntry(name).Open()))
+                        {
+                            writer.Write("version 1.0");
+                        }
+                    }
                 }
                 return stream.ToArray();
             }
@@ -41,7 +46,7 @@ namespace WizardInstallation.Tests
             return Directory.CreateDirectory(Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString())).FullName;
         }
 
-        // The installation runs sc.exe without waiting for it: wait for the service to run from the folder.
+        // The installation doesn't wait for its command line (cmd.exe, then sc.exe): wait for the service to run from the folder.
         static string ServiceRecord(string service, string folder)
         {
             string file = Path.Combine(ServiceRecords, service);
@@ -54,10 +59,15 @@ namespace WizardInstallation.Tests
             return record;
         }
 
-        static List<OnProgressChangedArgs> Install(string folder)
+        // downloading runs when the version's zip is asked for.
+        static List<OnProgressChangedArgs> Install(string folder, Action downloading = null)
         {
             List<OnProgressChangedArgs> steps = new List<OnProgressChangedArgs>();
-            using (new LocalServer(context => LocalServer.Send(context, context.Request.Url.AbsolutePath == "/agent/1.0.zip" ? Zip() : new byte[0])))
+            using (new LocalServer(context =>
+            {
+                downloading?.Invoke();
+                LocalServer.Send(context, context.Request.Url.AbsolutePath == "/agent/1.0.zip" ? Zip() : new byte[0]);
+            }))
             {
                 WizardExecuter executer = new WizardExecuter(Agent());
                 executer.OnProgressChanged += (sender, args) => steps.Add(args);
@@ -71,10 +81,15 @@ namespace WizardInstallation.Tests
         {
             string folder = NewFolder();
             File.WriteAllText(Path.Combine(folder, "readme.txt"), "older");
+            Directory.CreateDirectory(Path.Combine(folder, "docs"));
+            File.WriteAllText(Path.Combine(folder, "docs", "manual.txt"), "older");
+            File.WriteAllText(Path.Combine(folder, "manual.txt"), "the user's own");
 
             List<OnProgressChangedArgs> steps = Install(folder);
 
             Assert.Equal("version 1.0", File.ReadAllText(Path.Combine(folder, "readme.txt")));
+            Assert.Equal("version 1.0", File.ReadAllText(Path.Combine(folder, "docs", "manual.txt")));
+            Assert.Equal("the user's own", File.ReadAllText(Path.Combine(folder, "manual.txt")));
             Assert.Equal("Done.", steps[steps.Count - 1].status);
             Assert.Equal(100, steps[steps.Count - 1].progress);
             string record = ServiceRecord("Test Agent 1.0", folder);
@@ -90,8 +105,10 @@ namespace WizardInstallation.Tests
             Install(first);
             Assert.StartsWith("Running", ServiceRecord("Test Agent 1.0", first));
 
-            Install(second);
+            bool oldServiceLeft = true;
+            Install(second, () => oldServiceLeft = File.Exists(Path.Combine(ServiceRecords, "Test Agent 1.0")));
 
+            Assert.False(oldServiceLeft);
             string record = ServiceRecord("Test Agent 1.0", second);
             Assert.StartsWith("Running", record);
             Assert.Contains(second, record);
