@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Reflection;
 using System.IO;
 using System.Data;
+using System.Globalization;
 
 namespace WizardInstallation
 {
@@ -110,14 +111,14 @@ namespace WizardInstallation
                     {
                         if (tempNumber.Length > 0)
                         {
-                            newTotal += decimal.Parse(tempNumber);
+                            newTotal += decimal.Parse(tempNumber, CultureInfo.InvariantCulture);
                             tempNumber = "";
                         }
                     }
                     else if (Discount[i] == '%')
                     {
                         if (tempNumber == "") throw new ArgumentException("Duplicate % symbol.");
-                        newTotal += ((Total - newTotal) * decimal.Parse(tempNumber) / 100);
+                        newTotal += ((Total - newTotal) * decimal.Parse(tempNumber, CultureInfo.InvariantCulture) / 100);
                         tempNumber = "";
                     }
                     else if (Discount[i] == '.')
@@ -132,7 +133,7 @@ namespace WizardInstallation
                 }
                 if (tempNumber.Length > 0)
                 {
-                    newTotal += decimal.Parse(tempNumber);
+                    newTotal += decimal.Parse(tempNumber, CultureInfo.InvariantCulture);
                 }
                 return newTotal;
             }
