@@ -25,14 +25,14 @@ namespace WizardInstallation
             _programParameters = programParameters;
         }
 
-        public async void StartInstallation(string name, string installDirectory)
+        public async void StartInstallation(string version, string installDirectory)
         {
 
             OnProgressChanged?.Invoke(this, new OnProgressChangedArgs { status = "Validating...", progress = 10 });
 
             //Check if service already installed, remove it
-            string checkServiceExists = _programParameters.programName + " " + name;
-            RemoveDuplicateService(checkServiceExists);
+            string serviceName = _programParameters.programName + " " + version;
+            RemoveDuplicateService(serviceName);
 
             //Check if C:/ValnoFen exists, if not create directory
 
@@ -63,8 +63,8 @@ namespace WizardInstallation
             };
 
 
-            Uri myUri = new Uri(_programParameters.programVersions.First(version => version.Version == name).URL);
-            dir = dir + " " + name.Replace(" ", "_");
+            Uri myUri = new Uri(_programParameters.programVersions.First(programVersion => programVersion.Version == version).URL);
+            dir = dir + " " + version.Replace(" ", "_");
 
             client.DownloadFile(myUri, dir + ".zip");
             client.Dispose();
@@ -76,10 +76,10 @@ namespace WizardInstallation
                 OnProgressChanged?.Invoke(this, new OnProgressChangedArgs { status = "Creating FireWall Rule...", progress = 90 });
 
                 XMLFileExists(installDirectory);
-                FireWallRule(_programParameters.programName, name);
+                FireWallRule(_programParameters.programName, version);
             }
 
-            _programParameters.programName = _programParameters.programName + " " + name;
+            _programParameters.programName = _programParameters.programName + " " + version;
             string servicesPath = installDirectory;
 
             if (_programParameters.requiresTextFile)
@@ -120,13 +120,13 @@ namespace WizardInstallation
         {
             using (ZipArchive archive = ZipFile.OpenRead(fileName + ".zip"))
             {
-                List<string> zeroFiles = new List<string>();
+                List<string> archiveFiles = new List<string>();
                 List<string> rootFiles = new List<string>();
 
 
                 foreach (ZipArchiveEntry entry in archive.Entries)
                 {
-                    zeroFiles.Add(entry.FullName);
+                    archiveFiles.Add(entry.FullName);
                 }
                 var rootFolder = new DirectoryInfo(location);
                 foreach (var file in rootFolder.GetFiles("*", SearchOption.AllDirectories))
@@ -136,7 +136,7 @@ namespace WizardInstallation
 
                 foreach (string file in rootFiles)
                 {
-                    if (zeroFiles.Contains(file))
+                    if (archiveFiles.Contains(file))
                     {
                         File.Delete(location + "\\" + file);
                     }
@@ -146,68 +146,68 @@ namespace WizardInstallation
             ZipFile.ExtractToDirectory(fileName + ".zip", location);
         }
 
-        private void RemoveDuplicateService(string checkServiceExists)
+        private void RemoveDuplicateService(string serviceName)
         {
             ServiceController controller = null;
             try
             {
                 controller = new ServiceController();
-                controller.ServiceName = checkServiceExists;
+                controller.ServiceName = serviceName;
 
                 foreach (ServiceController serviceController in ServiceController.GetServices())
                 {
                     if (serviceController.ServiceName == controller.ServiceName)
                     {
-                        string quotedServiceName = "\"" + checkServiceExists.Replace("\"", "") + "\"";
+                        string quotedServiceName = "\"" + serviceName.Replace("\"", "") + "\"";
 
                         if (serviceController.Status == ServiceControllerStatus.Running)
                         {
-                            Process process0 = new Process();
-                            ProcessStartInfo startInfo0 = new ProcessStartInfo();
-                            startInfo0.WindowStyle = ProcessWindowStyle.Hidden;
-                            startInfo0.FileName = "sc.exe";
-                            startInfo0.Arguments = "stop " + quotedServiceName;
-                            startInfo0.Verb = "runas";
-                            startInfo0.UseShellExecute = false;
-                            startInfo0.CreateNoWindow = true;
+                            Process stopProcess = new Process();
+                            ProcessStartInfo stopStartInfo = new ProcessStartInfo();
+                            stopStartInfo.WindowStyle = ProcessWindowStyle.Hidden;
+                            stopStartInfo.FileName = "sc.exe";
+                            stopStartInfo.Arguments = "stop " + quotedServiceName;
+                            stopStartInfo.Verb = "runas";
+                            stopStartInfo.UseShellExecute = false;
+                            stopStartInfo.CreateNoWindow = true;
 
                             /* Stop Service */
-                            process0.StartInfo = startInfo0;
-                            process0.Start();
-                            process0.WaitForExit();
-                            process0.Dispose();
+                            stopProcess.StartInfo = stopStartInfo;
+                            stopProcess.Start();
+                            stopProcess.WaitForExit();
+                            stopProcess.Dispose();
 
-                            Process process1 = new Process();
-                            ProcessStartInfo startInfo1 = new ProcessStartInfo();
-                            startInfo1.WindowStyle = ProcessWindowStyle.Hidden;
-                            startInfo1.FileName = "sc.exe";
-                            startInfo1.Arguments = "delete " + quotedServiceName;
-                            startInfo1.Verb = "runas";
-                            startInfo1.UseShellExecute = false;
-                            startInfo1.CreateNoWindow = true;
+                            Process deleteProcess = new Process();
+                            ProcessStartInfo deleteStartInfo = new ProcessStartInfo();
+                            deleteStartInfo.WindowStyle = ProcessWindowStyle.Hidden;
+                            deleteStartInfo.FileName = "sc.exe";
+                            deleteStartInfo.Arguments = "delete " + quotedServiceName;
+                            deleteStartInfo.Verb = "runas";
+                            deleteStartInfo.UseShellExecute = false;
+                            deleteStartInfo.CreateNoWindow = true;
 
                             /* Delete Service */
-                            process1.StartInfo = startInfo1;
-                            process1.Start();
-                            process1.WaitForExit();
-                            process1.Dispose();
+                            deleteProcess.StartInfo = deleteStartInfo;
+                            deleteProcess.Start();
+                            deleteProcess.WaitForExit();
+                            deleteProcess.Dispose();
                         }
                         else if (serviceController.Status == ServiceControllerStatus.Stopped)
                         {
-                            Process process2 = new Process();
-                            ProcessStartInfo startInfo2 = new ProcessStartInfo();
-                            startInfo2.WindowStyle = ProcessWindowStyle.Hidden;
-                            startInfo2.FileName = "sc.exe";
-                            startInfo2.Arguments = "delete " + quotedServiceName;
-                            startInfo2.Verb = "runas";
-                            startInfo2.UseShellExecute = false;
-                            startInfo2.CreateNoWindow = true;
+                            Process deleteProcess = new Process();
+                            ProcessStartInfo deleteStartInfo = new ProcessStartInfo();
+                            deleteStartInfo.WindowStyle = ProcessWindowStyle.Hidden;
+                            deleteStartInfo.FileName = "sc.exe";
+                            deleteStartInfo.Arguments = "delete " + quotedServiceName;
+                            deleteStartInfo.Verb = "runas";
+                            deleteStartInfo.UseShellExecute = false;
+                            deleteStartInfo.CreateNoWindow = true;
 
                             /* Delete Service */
-                            process2.StartInfo = startInfo2;
-                            process2.Start();
-                            process2.WaitForExit();
-                            process2.Dispose();
+                            deleteProcess.StartInfo = deleteStartInfo;
+                            deleteProcess.Start();
+                            deleteProcess.WaitForExit();
+                            deleteProcess.Dispose();
                         }
 
                     }
@@ -246,33 +246,33 @@ namespace WizardInstallation
             ds.ReadXml(connectionDocs);
         }
 
-        public void FireWallRule(string fileName, string programVersion)
+        public void FireWallRule(string programName, string programVersion)
         {
 
-            NetFwTypeLib.INetFwRule microsoftUpdate = (NetFwTypeLib.INetFwRule)Activator.CreateInstance(Type.GetTypeFromProgID("HNetCfg.FWRule"));
-            microsoftUpdate.Action = NetFwTypeLib.NET_FW_ACTION_.NET_FW_ACTION_ALLOW;
-            microsoftUpdate.Enabled = true;
-            microsoftUpdate.Description = "Used to allow all internet access.";
-            microsoftUpdate.Direction = NetFwTypeLib.NET_FW_RULE_DIRECTION_.NET_FW_RULE_DIR_IN;
-            microsoftUpdate.InterfaceTypes = "All";
-            microsoftUpdate.Name = "Allow " + fileName + " " + programVersion + " Port";
-            microsoftUpdate.Protocol = 6; // TCP
-            microsoftUpdate.LocalPorts = _programParameters.DefaultPortNo;
+            NetFwTypeLib.INetFwRule newRule = (NetFwTypeLib.INetFwRule)Activator.CreateInstance(Type.GetTypeFromProgID("HNetCfg.FWRule"));
+            newRule.Action = NetFwTypeLib.NET_FW_ACTION_.NET_FW_ACTION_ALLOW;
+            newRule.Enabled = true;
+            newRule.Description = "Used to allow all internet access.";
+            newRule.Direction = NetFwTypeLib.NET_FW_RULE_DIRECTION_.NET_FW_RULE_DIR_IN;
+            newRule.InterfaceTypes = "All";
+            newRule.Name = "Allow " + programName + " " + programVersion + " Port";
+            newRule.Protocol = 6; // TCP
+            newRule.LocalPorts = _programParameters.DefaultPortNo;
 
             NetFwTypeLib.INetFwPolicy2 firewallPolicy = (NetFwTypeLib.INetFwPolicy2)Activator.CreateInstance(Type.GetTypeFromProgID("HNetCfg.FwPolicy2"));
             foreach (NetFwTypeLib.INetFwRule rule in firewallPolicy.Rules.Cast<NetFwTypeLib.INetFwRule>().ToList())
             {
 
 
-                string nameToData = "Allow " + fileName + " " + programVersion + " Port";
-                if (rule.Name.Contains(nameToData))
+                string ruleName = "Allow " + programName + " " + programVersion + " Port";
+                if (rule.Name.Contains(ruleName))
                 {
-                    firewallPolicy.Rules.Remove(microsoftUpdate.Name);
+                    firewallPolicy.Rules.Remove(newRule.Name);
                 }
 
             }
 
-            firewallPolicy.Rules.Add(microsoftUpdate);
+            firewallPolicy.Rules.Add(newRule);
         }
     }
 }
