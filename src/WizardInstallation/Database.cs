@@ -63,8 +63,7 @@ namespace WizardInstallation
             else
             {
                 dt = ds.Tables["connection"];
-                var drr = dt.Rows;
-                foreach (DataRow dr in drr)
+                foreach (DataRow dr in dt.Rows)
                 {
 
                     dr["Server"] = server;

@@ -26,8 +26,7 @@ namespace WizardInstallation
 
                 System.Net.Http.HttpResponseMessage pm = client.PostAsync(path, content).Result;
                 string result = pm.Content.ReadAsStringAsync().Result;
-                T2 result2 = JsonConvert.DeserializeObject<T2>(result);
-                return result2;
+                return JsonConvert.DeserializeObject<T2>(result);
 
             }
 
@@ -53,8 +52,7 @@ namespace WizardInstallation
                 }
 
                 string result = pm.Content.ReadAsStringAsync().Result;
-                T2 result2 = JsonConvert.DeserializeObject<T2>(result);
-                return result2;
+                return JsonConvert.DeserializeObject<T2>(result);
             }
             catch (System.Net.Http.HttpRequestException ex)
             {

@@ -41,9 +41,7 @@ namespace WizardInstallation
 
 
             string folderLocation = @"C:\ValnoFen";
-            bool exists = Directory.Exists(folderLocation);
-
-            if (!exists)
+            if (!Directory.Exists(folderLocation))
             {
                 Directory.CreateDirectory(folderLocation);
             }
@@ -80,17 +78,16 @@ namespace WizardInstallation
             }
 
             _programParameters.programName = _programParameters.programName + " " + version;
-            string servicesPath = installDirectory;
 
             if (_programParameters.requiresTextFile)
             {
                 string connectionFilePath = installDirectory + "\\connection.xml";
-                _programParameters.command = _programParameters.command.Replace("@path", servicesPath).Replace("@connection", connectionFilePath).Replace("@serviceName", _programParameters.programName);
+                _programParameters.command = _programParameters.command.Replace("@path", installDirectory).Replace("@connection", connectionFilePath).Replace("@serviceName", _programParameters.programName);
             }
             else
             {
                 string desktopPath = Environment.GetFolderPath(Environment.SpecialFolder.Desktop);
-                _programParameters.command = _programParameters.command.Replace("@path", servicesPath).Replace("@connection", "").Replace("@serviceName", _programParameters.programName).Replace("@desktop", desktopPath);
+                _programParameters.command = _programParameters.command.Replace("@path", installDirectory).Replace("@connection", "").Replace("@serviceName", _programParameters.programName).Replace("@desktop", desktopPath);
             }
 
             OnProgressChanged?.Invoke(this, new OnProgressChangedArgs { status = "Finalizing...", progress = 95 });
@@ -230,20 +227,16 @@ namespace WizardInstallation
             {
 
                 // Create a file to write to.
-                string createText1 = "<?xml version=\"1.0\" standalone=\"yes\"?> \n";
-                File.AppendAllText(filePathConnection, createText1);
-                string createText2 = "<NewDataSet> \n";
-                File.AppendAllText(filePathConnection, createText2);
-                string createText3 = "</NewDataSet> \n";
-                File.AppendAllText(filePathConnection, createText3);
+                File.AppendAllText(filePathConnection, "<?xml version=\"1.0\" standalone=\"yes\"?> \n");
+                File.AppendAllText(filePathConnection, "<NewDataSet> \n");
+                File.AppendAllText(filePathConnection, "</NewDataSet> \n");
 
             }
 
 
 
-            string connectionDocs = Path.Combine(filePath, "connection.xml");
             DataSet ds = new DataSet();
-            ds.ReadXml(connectionDocs);
+            ds.ReadXml(filePathConnection);
         }
 
         public void FireWallRule(string programName, string programVersion)
