@@ -126,10 +126,10 @@ namespace WizardInstallation
                 for (int j = 1; j <= Key.Length; j++)
                 {
                     int index = (pos[j % 10] + (j / 10 * 10)) % (Key.Length - 1);
-                    string index9 = Key[0].ToString();
+                    string movedChar = Key[0].ToString();
 
                     Key = Key.Remove(0, 1);
-                    Key = Key.Insert(index, index9);
+                    Key = Key.Insert(index, movedChar);
                 }
                 return Key;
             }
@@ -141,10 +141,10 @@ namespace WizardInstallation
                     for (int j = 1; j <= Key.Length; j++)
                     {
                         int index = (pos[j % 10] + (j / 10 * 10)) % (Key.Length - 1);
-                        string index9 = Key[0].ToString();
+                        string movedChar = Key[0].ToString();
 
                         Key = Key.Remove(0, 1);
-                        Key = Key.Insert(index, index9);
+                        Key = Key.Insert(index, movedChar);
                     }
                 return Key;
             }
@@ -155,10 +155,10 @@ namespace WizardInstallation
                 for (int j = Key.Length; j > 0; j--)
                 {
                     int index = (pos[j % 10] + (j / 10 * 10)) % (Key.Length - 1);
-                    string index9 = Key[index].ToString();
+                    string movedChar = Key[index].ToString();
 
                     Key = Key.Remove(index, 1);
-                    Key = Key.Insert(0, index9);
+                    Key = Key.Insert(0, movedChar);
                 }
                 return Key;
             }
@@ -170,10 +170,10 @@ namespace WizardInstallation
                     for (int j = Key.Length; j > 0; j--)
                     {
                         int index = (pos[j % 10] + (j / 10 * 10)) % (Key.Length - 1);
-                        string index9 = Key[index].ToString();
+                        string movedChar = Key[index].ToString();
 
                         Key = Key.Remove(index, 1);
-                        Key = Key.Insert(0, index9);
+                        Key = Key.Insert(0, movedChar);
                     }
                 return Key;
             }

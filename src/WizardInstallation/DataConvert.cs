@@ -83,9 +83,9 @@ namespace WizardInstallation
             {
                 StreamReader reader = new StreamReader(stream);
                 stream.Position = 0;
-                string cust = reader.ReadToEnd();
+                string text = reader.ReadToEnd();
                 reader.Dispose();
-                return cust;
+                return text;
             }
             public static DateTime Truncate(DateTime dateTime)
             {

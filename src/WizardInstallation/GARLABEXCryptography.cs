@@ -127,10 +127,10 @@ namespace WizardInstallation
                 for (int j = Key.Length; j > 0; j--)
                 {
                     int index = (pos[j % 10] + (j / 10 * 10)) % (Key.Length - 1);
-                    string index9 = Key[index].ToString();
+                    string movedChar = Key[index].ToString();
 
                     Key = Key.Remove(index, 1);
-                    Key = Key.Insert(0, index9);
+                    Key = Key.Insert(0, movedChar);
                 }
                 return Key;
             }
@@ -142,10 +142,10 @@ namespace WizardInstallation
                     for (int j = Key.Length; j > 0; j--)
                     {
                         int index = (pos[j % 10] + (j / 10 * 10)) % (Key.Length - 1);
-                        string index9 = Key[index].ToString();
+                        string movedChar = Key[index].ToString();
 
                         Key = Key.Remove(index, 1);
-                        Key = Key.Insert(0, index9);
+                        Key = Key.Insert(0, movedChar);
                     }
                 return Key;
             }

@@ -24,8 +24,8 @@ namespace WizardInstallation
                 var content = new System.Net.Http.StringContent(json, Encoding.UTF8, "application/json");
 
 
-                System.Net.Http.HttpResponseMessage pm = client.PostAsync(path, content).Result;
-                string result = pm.Content.ReadAsStringAsync().Result;
+                System.Net.Http.HttpResponseMessage response = client.PostAsync(path, content).Result;
+                string result = response.Content.ReadAsStringAsync().Result;
                 return JsonConvert.DeserializeObject<T2>(result);
 
             }
@@ -40,18 +40,18 @@ namespace WizardInstallation
             {
                 string json = JsonConvert.SerializeObject(item);
                 var content = new System.Net.Http.StringContent(json, Encoding.UTF8, "application/json");
-                System.Net.Http.HttpResponseMessage pm = client.PostAsync(path, content).Result;
+                System.Net.Http.HttpResponseMessage response = client.PostAsync(path, content).Result;
 
-                if (pm.StatusCode == System.Net.HttpStatusCode.Unauthorized)
+                if (response.StatusCode == System.Net.HttpStatusCode.Unauthorized)
                 {
                     throw new UnauthorisedException("Unauthorised. Please Re-Login your cloud panel.");
                 }
-                else if (pm.StatusCode == System.Net.HttpStatusCode.BadRequest)
+                else if (response.StatusCode == System.Net.HttpStatusCode.BadRequest)
                 {
                     throw new BadDataException("Bad Request.");
                 }
 
-                string result = pm.Content.ReadAsStringAsync().Result;
+                string result = response.Content.ReadAsStringAsync().Result;
                 return JsonConvert.DeserializeObject<T2>(result);
             }
             catch (System.Net.Http.HttpRequestException ex)
