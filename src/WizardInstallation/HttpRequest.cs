@@ -15,10 +15,9 @@ namespace WizardInstallation
         public static string checksum = "";
         public static T2 Request<T2, T1>(string path, T1 item)
         {
-            System.Net.Http.HttpClient httpClient = new System.Net.Http.HttpClient();
-            httpClient.BaseAddress = new Uri("http://api.example:7002");
-            using (var client = httpClient)
+            using (var client = new System.Net.Http.HttpClient())
             {
+                client.BaseAddress = new Uri("http://api.example:7002");
                 client.DefaultRequestHeaders.Add("checksum", checksum);
                 string json = Newtonsoft.Json.JsonConvert.SerializeObject(item);
                 var content = new System.Net.Http.StringContent(json, Encoding.UTF8, "application/json");
