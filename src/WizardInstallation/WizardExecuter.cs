@@ -118,22 +118,16 @@ namespace WizardInstallation
             using (ZipArchive archive = ZipFile.OpenRead(fileName + ".zip"))
             {
                 List<string> archiveFiles = new List<string>();
-                List<string> rootFiles = new List<string>();
 
 
                 foreach (ZipArchiveEntry entry in archive.Entries)
                 {
                     archiveFiles.Add(entry.FullName);
                 }
-                var rootFolder = new DirectoryInfo(location);
-                foreach (var file in rootFolder.GetFiles("*", SearchOption.AllDirectories))
-                {
-                    rootFiles.Add(file.FullName.Substring(rootFolder.FullName.Length).TrimStart('\\', '/').Replace('\\', '/'));
-                }
 
-                foreach (string file in rootFiles)
+                foreach (string file in archiveFiles)
                 {
-                    if (archiveFiles.Contains(file))
+                    if (File.Exists(location + "\\" + file))
                     {
                         File.Delete(location + "\\" + file);
                     }
